@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows or hides this object based on how many of one inventory item the player has. The test is
+/// strictly greater than value.
+/// </summary>
+public class InventoryVisibilityCheck : MonoBehaviour 
+{
+	public enum Criteria
+	{
+		HideAboveValue,
+		ShowAboveValue
+	}
+
+	public InventoryItem.Item itemType;
+	public Criteria criteria;
+	public int value;
+
+	// Use this for initialization
+	void Start () 
+	{
+		// Subscribed in Start and never removed. Because the handler can deactivate this object,
+		// Start only runs once it is active.
+		InventoryItem.OnAmountChanged += OnInventoryItemAmountChanged;
+		int amount = UserManager.GetInventoryItemAmount(itemType);
+		OnInventoryItemAmountChanged(itemType, amount);
+	}
+
+	private void OnInventoryItemAmountChanged(InventoryItem.Item itemType, int amount)
+	{
+		if (this.itemType == itemType)
+		{
+			bool isAboveValue = amount > value;
+			gameObject.SetActive(criteria == Criteria.ShowAboveValue ? isAboveValue : !isAboveValue);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class TotalCoinsLabelDisplay : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+		// Subscribed and never removed. The label stays blank until the first change arrives.
+		UserManager.AddOnDollasChangedHandler(OnDollasChanged);
+	}
+	
+	private void OnDollasChanged(int dollas) 
+	{ 
+		// get UILabel
+		UILabel label = GetComponent<UILabel>();
+		
+		if (label != null)
+		{
+			label.text = dollas.ToString("n0");
+		}
+	}
+}
