@@ -20,7 +20,7 @@ public static class ExtensionMethods {
 	}
 
 	//fit to children
-	public static Bounds GetBounds(GameObject go)
+	public static Bounds GetBounds(this GameObject go)
 	{
 		Vector3 center = Vector3.zero;
 		Vector3 min = new Vector3(System.Single.MaxValue, System.Single.MaxValue);

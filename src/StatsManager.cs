@@ -77,7 +77,7 @@ public class StatsManager : MonoBehaviour
     /// <summary>
     /// Callers pass the id without a prefix, and the call does nothing if no manager exists yet.
     /// </summary>
-    public static void UpdateStat(string id, float value)
+    public static void UpdateStat(string id, float value = 1)
     {
         if (instance != null)
         {

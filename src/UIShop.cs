@@ -279,7 +279,7 @@ public class UIShop : View
         viewController.viewMenu.CloseShop();
 
         // The wheel button is restored only when the game is in the main menu.
-        if (GameManager.instance.gameState == GameManager.GameState.MainMenu)
+        if (GameManager.instance.gameState == GameState.MainMenu)
         {
             ViewMenu menu = FindObjectOfType<ViewMenu>();
             menu.ShowWheelOfFortuneButton();
