@@ -74,10 +74,15 @@ public class Collectable : MonoBehaviour, ILevelProp
     public void OnTriggerEnter2D(Collider2D other)
     {
         TiplerController tipler = other.GetComponentInParent<TiplerController>();
-        // Only the child named "collider" collects, so other colliders on the runner don't.
+        // The child named "collider" collects; the runner's other colliders (the magnet) collect
+        // only while the magnet is on.
         if (tipler != null && other.name == "collider")
         {
             this.Collect(tipler);
+        }
+        else
+        {
+            this.CheckCollect(tipler);
         }
     }
 }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Music tracks; the value indexes SoundManager.music.
+/// </summary>
+public enum MusicType
+{
+	MainMenu,
+	Shop,
+	GameOver
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Soomla store: a group of goods (the game declares none).
+namespace Soomla.Store
+{
+	public class VirtualCategory
+	{
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty engine and its own PlayerPrefs file.
+/// </summary>
+public abstract class TestBase : IDisposable
+{
+	protected TestBase()
+	{
+		Engine.Clear();
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+	}
+
+	public void Dispose()
+	{
+		Engine.Clear();
+		File.Delete(PlayerPrefs.path);
+	}
+
+	/// <summary>
+	/// Runs whole frames of the example's length for the given game seconds.
+	/// </summary>
+	protected static void Frames(float seconds)
+	{
+		for (float t = 0; t < seconds - 0.0001f; t += Scene.FrameLength)
+		{
+			Engine.RunFrame(Scene.FrameLength);
+		}
+	}
+}
