@@ -78,7 +78,8 @@ public class Scene
 		text.AppendLine("runner: (" + p.x.ToString("0.0") + ", " + p.y.ToString("0.0") + ")" + (tipler.IsAlive() ? "" : " dead"));
 		foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
 		{
-			text.AppendLine("  " + label.name + ": " + label.text);
+			if (label.enabled)
+				text.AppendLine("  " + label.name + ": " + label.text);
 		}
 		foreach (UIToggle toggle in root.GetComponentsInChildren<UIToggle>())
 		{
@@ -108,7 +109,6 @@ public class Scene
 	{
 		GameObject go = Make(name, parent);
 		go.AddComponent<BoxCollider>();
-		Label(name + "Label", go.transform, name);
 		Button button = go.AddComponent<Button>();
 		button.script = script;
 		button.method = method;
@@ -357,7 +357,7 @@ public class Scene
 	}
 
 	/// <summary>
-	/// Ground from x -30 to 70, five coins, an obstacle at x 45, then the gap.
+	/// Ground from x -30 to 70, ten coins, an obstacle at x 45, then the gap.
 	/// </summary>
 	Transform BuildLevel()
 	{
@@ -366,9 +366,9 @@ public class Scene
 		ground.layer = PipeLayer;
 		ground.AddComponent<BoxCollider2D>().size = new Vector2(100, 4);
 
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 10; i++)
 		{
-			GameObject coin = Make("Coin" + (i + 1), level.transform, 15 + 2 * i, 1.25f);
+			GameObject coin = Make("Coin" + (i + 1), level.transform, 12 + 2 * i, 1.25f);
 			coin.AddComponent<Animator>();
 			CircleCollider2D trigger = coin.AddComponent<CircleCollider2D>();
 			trigger.radius = 0.5f;
@@ -407,7 +407,7 @@ public class Scene
 		{
 			Button option = Button("Option" + (i + 1), panel.transform, dialogs, "OnOption" + (i + 1));
 			dialogs.optionButtons[i] = option.gameObject;
-			dialogs.optionLabels[i] = option.GetComponentInChildren<UILabel>();
+			dialogs.optionLabels[i] = Label("OptionText" + (i + 1), option.transform);
 		}
 
 		// Menu
@@ -442,7 +442,6 @@ public class Scene
 		// Game screen
 		ViewGameScreen gameScreen = Make("GameScreen", ui).AddComponent<ViewGameScreen>();
 		views.viewGameScreen = gameScreen;
-		Label("Score", gameScreen.transform).gameObject.AddComponent<ScoreLabel>();
 		Button("Pause", gameScreen.transform, gameScreen, "PauseButton");
 		Button("Resume", gameScreen.transform, gameScreen, "ResumeButton");
 
@@ -501,6 +500,7 @@ public class Scene
 		gameOver.viewController = views;
 		gameOver.shop = shop;
 		gameOver.distanceLabel = Label("Distance", go.transform);
+		Label("Score", go.transform).gameObject.AddComponent<ScoreLabel>();
 		gameOver.dollasLabel = Label("RunCoins", go.transform);
 		gameOver.highscore = Label("GameOverHighScore", go.transform);
 		gameOver.maxComboLabel = Label("MaxCombo", go.transform);
