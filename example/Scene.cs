@@ -44,7 +44,7 @@ public class Scene
 	/// </summary>
 	public bool Click(string name)
 	{
-		GameObject target = Find(name);
+		GameObject target = Find(name, true);
 		if (target == null)
 		{
 			return false;
@@ -56,9 +56,12 @@ public class Scene
 		return true;
 	}
 
-	public GameObject Find(string name)
+	/// <summary>
+	/// The object with that name, active or not (only active ones when activeOnly).
+	/// </summary>
+	public GameObject Find(string name, bool activeOnly = false)
 	{
-		foreach (Transform t in root.GetComponentsInChildren<Transform>())
+		foreach (Transform t in root.GetComponentsInChildren<Transform>(!activeOnly))
 		{
 			if (t.name == name)
 			{
@@ -137,6 +140,8 @@ public class Scene
 	static Animator Animated(GameObject go, string message)
 	{
 		Animator animator = go.AddComponent<Animator>();
+		// The screens' animators start in their shown state.
+		animator.SetBool("Show", true);
 		animator.AddEvent("Show", false, 0.25f, message);
 		return animator;
 	}

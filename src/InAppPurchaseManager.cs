@@ -22,13 +22,11 @@ public class InAppPurchaseManager : MonoBehaviour
 	private InAppPurchaseAssets assets;
 	private System.Action<bool> purchaseCallback;
 
+	// The store starts in Awake, before the widgets that need it check isAvailable in theirs.
 	void Awake()
 	{
 		instance = this;
-	}
 
-	void Start()
-	{
 		assets = new InAppPurchaseAssets();
 		assets.Initialise(storeCSV.text);
 

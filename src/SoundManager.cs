@@ -142,9 +142,13 @@ public class SoundManager : MonoBehaviour
 		return PlayerPrefs.GetInt(Const.fx, 1) == 1;
 	}
 
+	/// <summary>
+	/// The handler is called at once with the current switch, so a listener enabled again catches up.
+	/// </summary>
 	public static void AddMusicEnabledHandler(System.Action<bool> handler)
 	{
 		onMusicEnabled += handler;
+		handler(PlayerPrefs.GetInt(Const.music, 1) == 1);
 	}
 
 	public static void RemoveMusicEnabledHandler(System.Action<bool> handler)
@@ -152,9 +156,14 @@ public class SoundManager : MonoBehaviour
 		onMusicEnabled -= handler;
 	}
 
+	/// <summary>
+	/// The handler is called at once with the current switch (the runner's sliding sound starts
+	/// muted until it is).
+	/// </summary>
 	public static void AddSFXEnabledHandler(System.Action<bool> handler)
 	{
 		onSFXEnabled += handler;
+		handler(IsSFXEnabled());
 	}
 
 	public static void RemoveSFXEnabledHandler(System.Action<bool> handler)

@@ -25,8 +25,12 @@ public class ToggleControlsInvert : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// toggle stays null until Start, so earlier events are skipped by the null check below.
+		// toggle stays null until Start, so the saved value is asked for again now that it is set.
 		toggle = GetComponent<UIToggle>();
+		if (ViewGameScreen.instance != null)
+		{
+			ViewGameScreen.instance.RefreshControlsInverted();
+		}
 	}
 	
 	public void OnToggleChanged()

@@ -17,9 +17,13 @@ public class UltraxModeManager : MonoBehaviour
 		instance = this;
 	}
 
+	/// <summary>
+	/// The handler is called at once with the current mode, so a listener enabled again catches up.
+	/// </summary>
 	public static void AddUltraxModeEnabledHandler(System.Action<bool> handler)
 	{
 		onUltraxModeEnabled += handler;
+		handler(IsUltraxModeEnabled());
 	}
 
 	public static void RemoveUltraxModeEnabledHandler(System.Action<bool> handler)

@@ -25,6 +25,8 @@ namespace UnityEngine
         private List<TimedMessage> events = new List<TimedMessage>();
 
         private Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        // The parameters the scene set before the object first became active: the controller's defaults.
+        private Dictionary<string, bool> defaults;
         private Dictionary<string, float> floats = new Dictionary<string, float>();
         private HashSet<string> triggers = new HashSet<string>();
         private List<PendingEvent> pending = new List<PendingEvent>();
@@ -59,6 +61,23 @@ namespace UnityEngine
                     p.remaining = e.delay;
                     pending.Add(p);
                 }
+            }
+        }
+
+        // On its object's first activation the parameters set so far become the defaults; on each
+        // deactivation the animator goes back to them, as the engine resets a disabled animator.
+        internal void Activated(bool active)
+        {
+            if (defaults == null)
+            {
+                defaults = new Dictionary<string, bool>(bools);
+            }
+            if (!active)
+            {
+                bools = new Dictionary<string, bool>(defaults);
+                floats.Clear();
+                triggers.Clear();
+                pending.Clear();
             }
         }
 

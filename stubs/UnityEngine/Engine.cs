@@ -166,6 +166,11 @@ namespace UnityEngine
                         Call(mb, "OnDisable");
                     }
                 }
+                Animator animator = b as Animator;
+                if (animator != null && b.awoken)
+                {
+                    animator.Activated(go.activeInHierarchy);
+                }
             }
             if (mb != null && !go.activeInHierarchy)
             {
