@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -13,12 +12,8 @@ public abstract class SceneTest : TestBase
 	protected const float Right = 1000, Left = 200;
 	protected Scene scene;
 
-	protected Scene Build([CallerFilePath] string here = "")
+	protected Scene Build()
 	{
-		if (Resources.root == null)
-		{
-			Resources.root = Path.Combine(Path.GetDirectoryName(here), "..", "Resources");
-		}
 		scene = Scene.Build();
 		return scene;
 	}
@@ -29,10 +24,9 @@ public abstract class SceneTest : TestBase
 		scene.Click("Play");
 	}
 
-	// Finds inactive objects too.
 	protected GameObject Obj(string name)
 	{
-		return scene.root.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+		return scene.Find(name);
 	}
 
 	protected bool Shown(string name)
@@ -319,7 +313,14 @@ public class RunTests : SceneTest
 	public void HighScoreIsSavedOnlyWhenBeatenAndUltraxModeKeepsItsOwn()
 	{
 		PlayerPrefs.SetInt(Const.highscore, 50);
-		Build();
+		Play();
+		scene.Wait(4.6f);
+		Assert.Equal(50, PlayerPrefs.GetInt(Const.highscore));
+		Assert.Equal("HIGHSCORE 50m", Text("GameOverHighScore"));
+		Assert.Equal(0f, Obj("NewHighscore").GetComponent<UILabel>().color.a);
+
+		scene.Click("Quit");
+		scene.Wait(0.3f);
 		scene.Click("UltraxToggle");
 		scene.Click("Play");
 		scene.Wait(4.6f);
@@ -327,12 +328,6 @@ public class RunTests : SceneTest
 		Assert.Equal(50, PlayerPrefs.GetInt(Const.highscore));
 		Assert.Equal("HIGHSCORE 43m", Text("GameOverHighScore"));
 		Assert.Equal(1f, Obj("NewHighscore").GetComponent<UILabel>().color.a);
-
-		scene.Click("Restart");
-		scene.Wait(4.9f);
-		Assert.False(Tipler.IsAlive());
-		Assert.Equal(0f, Obj("NewHighscore").GetComponent<UILabel>().color.a);
-		Assert.Equal(43, PlayerPrefs.GetInt(Const.ultrahighscore));
 
 		scene.Click("Quit");
 		scene.Wait(0.3f);

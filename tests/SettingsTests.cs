@@ -4,10 +4,9 @@ using Xunit;
 
 public class SettingsTests : TestBase
 {
-	// Also finds inactive objects.
 	static GameObject Get(Scene scene, string name)
 	{
-		return System.Array.Find(scene.root.GetComponentsInChildren<Transform>(true), t => t.name == name).gameObject;
+		return scene.Find(name);
 	}
 
 	static bool On(Scene scene, string toggle)
