@@ -81,7 +81,7 @@ public class Scene
 		text.AppendLine("runner: (" + p.x.ToString("0.0") + ", " + p.y.ToString("0.0") + ")" + (tipler.IsAlive() ? "" : " dead"));
 		foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
 		{
-			if (label.enabled)
+			if (label.enabled && label.color.a > 0)
 				text.AppendLine("  " + label.name + ": " + label.text);
 		}
 		foreach (UIToggle toggle in root.GetComponentsInChildren<UIToggle>())
