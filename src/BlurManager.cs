@@ -8,7 +8,6 @@ public class BlurManager : MonoBehaviour
 	public static BlurManager instance;
 
 	public Behaviour blurEffect;
-	public bool isBlurEnabled;
 
 	void Awake()
 	{
@@ -17,7 +16,6 @@ public class BlurManager : MonoBehaviour
 
 	public void EnableBlur(bool enable)
 	{
-		isBlurEnabled = enable;
 		if (blurEffect != null)
 		{
 			blurEffect.enabled = enable;

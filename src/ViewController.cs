@@ -5,15 +5,8 @@ using UnityEngine;
 /// </summary>
 public class ViewController : MonoBehaviour
 {
-	public static ViewController instance;
-
 	public ViewMenu viewMenu;
 	public ViewGameScreen viewGameScreen;
-
-	void Awake()
-	{
-		instance = this;
-	}
 
 	/// <summary>
 	/// Back to the menu state. With showMenu false the menu stays hidden, so the caller can open
