@@ -82,17 +82,6 @@ namespace UnityEngine
             Write();
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
-            Write();
-        }
-
         // One line per key: type, key and value separated by tabs, backslash-escaped.
         static void Load()
         {

@@ -28,7 +28,6 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
         public Vector4 GetVector(string name) { Vector4 v; return vectors.TryGetValue(name, out v) ? v : Vector4.zero; }
         public void SetColor(string name, Color value) { colors[name] = value; }
-        public Color GetColor(string name) { Color v; return colors.TryGetValue(name, out v) ? v : new Color(0f, 0f, 0f, 0f); }
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Texture GetTexture(string name) { Texture v; return textures.TryGetValue(name, out v) ? v : null; }
     }
