@@ -21,7 +21,7 @@ public static class Program
 			switch (words[0])
 			{
 				case "wait":
-					scene.Wait(ParseFloat(words[1]));
+					Scene.Wait(ParseFloat(words[1]));
 					break;
 				case "press":
 					Input.Press(new Vector2(ParseFloat(words[1]), ParseFloat(words[2])));

@@ -31,7 +31,10 @@ public class Scene
 		return scene;
 	}
 
-	public void Wait(float seconds)
+	/// <summary>
+	/// Runs frames of FrameLength for the given seconds.
+	/// </summary>
+	public static void Wait(float seconds)
 	{
 		for (float t = 0; t < seconds - 0.0001f; t += FrameLength)
 		{

@@ -73,9 +73,9 @@ public abstract class SceneTest : TestBase
 	protected void Touch(float x, float seconds)
 	{
 		Input.Press(new Vector2(x, 360));
-		scene.Wait(seconds);
+		Scene.Wait(seconds);
 		Input.Release();
-		scene.Wait(Scene.FrameLength);
+		Scene.Wait(Scene.FrameLength);
 	}
 
 	protected static string Printed(Action action)
@@ -103,12 +103,12 @@ public class RunTests : SceneTest
 		Play();
 		Assert.False(Shown("Menu"));
 		Assert.True(Shown("GameScreen"));
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		float cameraX = Camera.main.transform.position.x;
 		BackgroundSection b0 = BackgroundGenerator.instance.sections.First(s => s.sceneryLayer == SceneryLayer.b0);
 		float b0X = b0.transform.position.x;
 		float[] l2X = L2X();
-		scene.Wait(3.6f);
+		Scene.Wait(3.6f);
 
 		Assert.Equal(GameState.inGame, GameManager.instance.gameState);
 		Assert.InRange(GameManager.instance.totalDistance, 40.5f, 41.5f);
@@ -134,7 +134,7 @@ public class RunTests : SceneTest
 	public void TouchesJumpDoubleJumpAndSlamWithSoundsStatsShakeAndSplash()
 	{
 		Play();
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		AudioSource sfx = SoundManager.instance.sfxSource;
 
 		Touch(Right, 0.1f);
@@ -148,7 +148,7 @@ public class RunTests : SceneTest
 		Assert.True(TiplerUI.instance.shart.isPlaying);
 
 		Input.Press(new Vector2(Left, 360));
-		scene.Wait(1);
+		Scene.Wait(1);
 		CameraShake shake = GameManager.instance.cameraShake;
 		Assert.True(Tipler.IsGrounded());
 		Assert.Equal(1, Stat("Session.ButtSlam"));
@@ -167,7 +167,7 @@ public class RunTests : SceneTest
 			{
 				Input.Release();
 			}
-			scene.Wait(Scene.FrameLength);
+			Scene.Wait(Scene.FrameLength);
 			top = Mathf.Max(top, Tipler.transform.position.y);
 		}
 		return top;
@@ -179,15 +179,15 @@ public class RunTests : SceneTest
 		Build();
 		scene.Click("InvertToggle");
 		scene.Click("Play");
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 
 		Input.Press(new Vector2(Right, 360));
-		scene.Wait(0.1f);
+		Scene.Wait(0.1f);
 		Assert.True(Tipler.isDucked);
 		Assert.Equal(0.6f, Tipler.col.radius);
 		Assert.True(Tipler.IsGrounded());
 		Input.Release();
-		scene.Wait(0.04f);
+		Scene.Wait(0.04f);
 		Assert.False(Tipler.isDucked);
 		Assert.Equal(1.25f, Tipler.col.radius);
 
@@ -201,7 +201,7 @@ public class RunTests : SceneTest
 	public void TouchedCoinsGoToTheRunTheWalletAndTheStatOnce()
 	{
 		Play();
-		scene.Wait(3.3f);
+		Scene.Wait(3.3f);
 		Assert.Equal(10, GameManager.instance.dollasCollected);
 		Assert.Equal(10, Dollas);
 		Assert.Equal(10, PlayerPrefs.GetInt(Const.dollas));
@@ -220,11 +220,11 @@ public class RunTests : SceneTest
 		{
 			Obj("Coin" + i).transform.position += new Vector3(0, 4, 0);
 		}
-		scene.Wait(2);
+		Scene.Wait(2);
 		Assert.Equal(0, GameManager.instance.dollasCollected);
 
 		Tipler.EnableMagnet(true);
-		scene.Wait(1.2f);
+		Scene.Wait(1.2f);
 		Assert.Equal(9, GameManager.instance.dollasCollected);
 		Assert.False(Obj("Coin1").GetComponent<Collectable>().isCollected);
 	}
@@ -233,10 +233,10 @@ public class RunTests : SceneTest
 	public void ObstacleKillsAndGameOverShowsTheRunWithHighScoreAndFreeToken()
 	{
 		Play();
-		scene.Wait(0.2f);
+		Scene.Wait(0.2f);
 		Touch(Right, 0.1f);
 		Touch(Right, 0.04f);
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 
 		Assert.False(Tipler.IsAlive());
 		Assert.Equal(GameState.gameOver, GameManager.instance.gameState);
@@ -264,7 +264,7 @@ public class RunTests : SceneTest
 		{
 			Play();
 			Assert.True(Shown("RubberDuck"));
-			scene.Wait(4.6f);
+			Scene.Wait(4.6f);
 
 			Assert.True(Tipler.IsAlive());
 			Assert.Equal(GameState.inGame, GameManager.instance.gameState);
@@ -275,13 +275,13 @@ public class RunTests : SceneTest
 
 			// Over the obstacle and into the gap.
 			Touch(Right, 0.3f);
-			scene.Wait(4.5f);
+			Scene.Wait(4.5f);
 			Assert.False(Tipler.IsAlive());
 
 			scene.Click("Restart");
-			scene.Wait(0.3f);
+			Scene.Wait(0.3f);
 			Assert.True(Shown("RubberDuck"));
-			scene.Wait(4.6f);
+			Scene.Wait(4.6f);
 			Assert.True(Tipler.IsAlive());
 			Assert.Equal(0, Amount(InventoryItem.Item.RubberDuck));
 		}
@@ -298,11 +298,11 @@ public class RunTests : SceneTest
 		Obj("Ground").SetActive(false);
 		GameManager.instance.speed = 2;
 		scene.Click("Play");
-		scene.Wait(4.9f);
+		Scene.Wait(4.9f);
 		Assert.True(Camera.main.WorldToViewportPoint(Tipler.transform.position).y < -0.5f);
 		Assert.True(Tipler.IsAlive());
 
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.False(Tipler.IsAlive());
 		Assert.Equal(GameState.gameOver, GameManager.instance.gameState);
 		Assert.Equal(0, Body.gravityScale);
@@ -314,23 +314,23 @@ public class RunTests : SceneTest
 	{
 		PlayerPrefs.SetInt(Const.highscore, 50);
 		Play();
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 		Assert.Equal(50, PlayerPrefs.GetInt(Const.highscore));
 		Assert.Equal("HIGHSCORE 50m", Text("GameOverHighScore"));
 		Assert.Equal(0f, Obj("NewHighscore").GetComponent<UILabel>().color.a);
 
 		scene.Click("Quit");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		scene.Click("UltraxToggle");
 		scene.Click("Play");
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 		Assert.Equal(43, PlayerPrefs.GetInt(Const.ultrahighscore));
 		Assert.Equal(50, PlayerPrefs.GetInt(Const.highscore));
 		Assert.Equal("HIGHSCORE 43m", Text("GameOverHighScore"));
 		Assert.Equal(1f, Obj("NewHighscore").GetComponent<UILabel>().color.a);
 
 		scene.Click("Quit");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		scene.Click("UltraxToggle");
 		Assert.Equal("HIGHSCORE 50m", Text("HighScore"));
 	}
@@ -339,20 +339,20 @@ public class RunTests : SceneTest
 	public void GameOverRestartRunsAgainAndQuitShowsTheMenuWithTheNewHighScore()
 	{
 		Play();
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 		scene.Click("Restart");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.False(Shown("GameOver"));
 		Assert.True(Shown("GameScreen"));
 		Assert.Equal(GameState.inGame, GameManager.instance.gameState);
 		Assert.True(Tipler.IsAlive());
 		Assert.InRange(GameManager.instance.totalDistance, 0, 1);
 
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 		Assert.Equal(10, GameManager.instance.dollasCollected);
 		Assert.Equal(20, Dollas);
 		scene.Click("Quit");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.False(Shown("GameOver"));
 		Assert.True(Shown("Menu"));
 		Assert.True(Shown("WheelButton"));
@@ -365,7 +365,7 @@ public class RunTests : SceneTest
 	public void GameOverTweetLeaderboardVideoWheelAndShopReachTheirTargets()
 	{
 		Play();
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 		string log = Printed(() =>
 		{
 			scene.Click("Tweet");
@@ -381,7 +381,7 @@ public class RunTests : SceneTest
 		Assert.False(Shown("Wheel"));
 
 		scene.Click("GameOverWheel");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("Wheel"));
 		Assert.False(Shown("GameOver"));
 		scene.Click("WheelClose");
@@ -389,12 +389,12 @@ public class RunTests : SceneTest
 		Assert.True(Shown("GameOver"));
 
 		scene.Click("GameOverShop");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("ShopScreen"));
 		Assert.False(Shown("GameOver"));
 		Assert.Equal(UIShop.Screens.gameOver, Obj("ShopScreen").GetComponent<UIShop>().previousScreen);
 		scene.Click("ShopBack");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.False(Shown("ShopScreen"));
 		Assert.True(Shown("Menu"));
 	}
@@ -403,14 +403,14 @@ public class RunTests : SceneTest
 	public void PauseFreezesAndResumeRestoresMotionAndEffects()
 	{
 		Play();
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		Touch(Right, 0.1f);
 		Touch(Right, 0.04f);
 		Vector2 velocity = Body.velocity;
 
 		scene.Click("Pause");
 		Vector3 position = Tipler.transform.position;
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		Assert.Equal(position, Tipler.transform.position);
 		Assert.Equal(Vector2.zero, Body.velocity);
 		Assert.Equal(0, Body.gravityScale);
@@ -423,7 +423,7 @@ public class RunTests : SceneTest
 		Assert.Equal(4, Body.gravityScale);
 		Assert.True(TiplerUI.instance.shart.isPlaying);
 		Assert.Equal(1, Tipler.slidingAudioSource.volume);
-		scene.Wait(0.2f);
+		Scene.Wait(0.2f);
 		Assert.InRange(Tipler.transform.position.x - position.x, 1.5f, 2.5f);
 	}
 
@@ -431,18 +431,18 @@ public class RunTests : SceneTest
 	public void APauseCountedTwiceNeedsTwoResumesAndIgnoresTouches()
 	{
 		Play();
-		scene.Wait(1);
+		Scene.Wait(1);
 		scene.Click("Pause");
 		scene.Click("Pause");
 		scene.Click("Resume");
 		Vector3 position = Tipler.transform.position;
 		Touch(Right, 0.1f);
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.Equal(position, Tipler.transform.position);
 		Assert.Equal(0, Tipler.inAirJumps);
 
 		scene.Click("Resume");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.InRange(Tipler.transform.position.x - position.x, 2.5f, 3.5f);
 	}
 }

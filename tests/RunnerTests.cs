@@ -14,22 +14,22 @@ public class RunnerTests : TestBase
 		foreach (var (react, flag) in timed)
 		{
 			react();
-			Frames(0.1f);
+			Scene.Wait(0.1f);
 			Assert.True(animator.GetBool(flag), flag);
-			Frames(2.5f);
+			Scene.Wait(2.5f);
 			Assert.False(animator.GetBool(flag), flag);
 		}
 
 		ui.Electrocute();
-		Frames(0.1f);
+		Scene.Wait(0.1f);
 		Assert.Equal(1, ui.tiplerMaterial.GetFloat("_Electrocution"));
 		ui.Syringe();
-		Frames(0.1f);
+		Scene.Wait(0.1f);
 		Assert.True(ui.puke.isPlaying);
 		ui.PinappleInButt_1();
 		Assert.True(animator.GetBool("pineappleInButt"));
 		ui.PinappleInButt_2();
-		Frames(1);
+		Scene.Wait(1);
 		Assert.True(ui.pineapple.activeSelf);
 
 		ui.HyperBoostIntro();
@@ -43,7 +43,7 @@ public class RunnerTests : TestBase
 		ui.CutHand();
 		ui.StartCoroutine(ui.Decapitate());
 		ui.StartCoroutine(ui.Explode());
-		Frames(0.1f);
+		Scene.Wait(0.1f);
 		Assert.True(animator.GetBool("isArmBleeding") && animator.GetBool("decapitation") && animator.GetBool("explode"));
 		Assert.True(ui.bloodSplash.isPlaying);
 		ui.SuperTiplerActivate();
@@ -59,7 +59,7 @@ public class RunnerTests : TestBase
 		scene.Click("Play");
 		bool next = false;
 		scene.tipler.StartHappyEnding(new Vector3(5, 0, 0), delegate { next = true; });
-		Frames(0.5f);
+		Scene.Wait(0.5f);
 		Assert.Equal(5, scene.tipler.transform.position.x, 2);
 		Assert.Equal(0, GameManager.instance.timeFactor);
 		Assert.True(next);
@@ -78,13 +78,13 @@ public class RunnerTests : TestBase
 		Scene scene = Scene.Build();
 		Animator animator = scene.tipler.GetComponent<Animator>();
 		TiplerUI.instance.BurnHead();
-		Frames(1.9f);
+		Scene.Wait(1.9f);
 		Assert.True(animator.GetBool("headBurning"));
 		GameManager.instance.timeFactor = 0;
-		Frames(3);
+		Scene.Wait(3);
 		Assert.True(animator.GetBool("headBurning"));
 		GameManager.instance.timeFactor = 1;
-		Frames(0.2f);
+		Scene.Wait(0.2f);
 		Assert.False(animator.GetBool("headBurning"));
 	}
 
@@ -95,24 +95,24 @@ public class RunnerTests : TestBase
 		Camera camera = Camera.main;
 		Transform rig = CameraFollow.instance.transform;
 		scene.Click("Play");
-		scene.Wait(2);
+		Scene.Wait(2);
 		Assert.InRange(scene.tipler.transform.position.x - rig.position.x, 0, 1);
 		Assert.InRange(rig.position.y, -0.1f, 0.1f);
 		Assert.Equal(16.5f, camera.orthographicSize, 2);
 
 		CameraFollow.instance.EnableCloseUp(true);
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		Assert.Equal(5, camera.orthographicSize, 2);
 		CameraFollow.instance.EnableCloseUp(false);
 		CameraFollow.instance.EnableCutscene(true);
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		Assert.Equal(15, camera.orthographicSize, 2);
 
 		GameManager.instance.cameraShake.DoShake(1, 1);
 		float most = 0;
 		for (int i = 0; i < 50; i++)
 		{
-			scene.Wait(0.02f);
+			Scene.Wait(0.02f);
 			most = Mathf.Max(most, camera.transform.localPosition.magnitude);
 		}
 		Assert.InRange(most, 0.01f, 1);

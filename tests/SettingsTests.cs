@@ -44,7 +44,7 @@ public class SettingsTests : TestBase
 	{
 		Scene scene = Scene.Build();
 		List<string> results = Ask("Quit?", 0, "Yes", "No");
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 
 		Assert.Equal("Quit?", Text(scene, "DialogTitle"));
 		Assert.True(Get(scene, "Option1").activeSelf);
@@ -52,7 +52,7 @@ public class SettingsTests : TestBase
 		Assert.Equal("No", Text(scene, "OptionText3"));
 
 		scene.Click("Option3");
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		Assert.Equal(new[] { "No" }, results);
 		Assert.False(Get(scene, "DialogPanel").activeSelf);
 	}
@@ -63,18 +63,18 @@ public class SettingsTests : TestBase
 		Scene scene = Scene.Build();
 		List<string> first = Ask("A", 1, "OK");
 		List<string> second = Ask("B", 0, "OK");
-		scene.Wait(1);
+		Scene.Wait(1);
 
 		Assert.Equal("A", Text(scene, "DialogTitle"));
 		Assert.True(Get(scene, "Option2").activeSelf);
 		Assert.False(Get(scene, "Option1").activeSelf);
 		Assert.Empty(first);
 
-		scene.Wait(1);
+		Scene.Wait(1);
 		Assert.Equal(new[] { "" }, first);
 		Assert.Equal("B", Text(scene, "DialogTitle"));
 		scene.Click("Option2");
-		scene.Wait(0.5f);
+		Scene.Wait(0.5f);
 		Assert.Equal(new[] { "OK" }, second);
 	}
 
@@ -120,7 +120,7 @@ public class SettingsTests : TestBase
 		SoundManager.instance.sfxSource.Stop();
 		scene.Click("Play");
 		Input.Press(new Vector2(1000, 360));
-		scene.Wait(0.1f);
+		Scene.Wait(0.1f);
 		Assert.True(scene.tipler.isJump);
 		Assert.False(SoundManager.instance.sfxSource.isPlaying);
 		Assert.Equal(0, scene.tipler.slidingAudioSource.volume);
@@ -172,7 +172,7 @@ public class SettingsTests : TestBase
 	{
 		Scene scene = Scene.Build();
 		scene.Click("Play");
-		scene.Wait(6);
+		Scene.Wait(6);
 		Assert.Equal("43m", Text(scene, "Score"));
 		Assert.Equal("10", Text(scene, "TotalCoins"));
 	}

@@ -46,21 +46,21 @@ public class ShopTests : SceneTest
 	{
 		OpenShopWith(7);
 		scene.Click("Buy.DoubleJump");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("BuyCoinsScreen"));
 		Assert.False(Shown("ShopScreen"));
 		scene.Click("BuyCoinsBack");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("ShopScreen"));
 		Assert.False(Shown("BuyCoinsScreen"));
 
 		InAppPurchaseManager.isAvailable = false;
 		scene.Click("Buy.DoubleJump");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("DialogPanel"));
 		Assert.Equal("Not enough money!", Text("DialogMessage"));
 		Assert.False(Shown("BuyCoinsScreen"));
-		scene.Wait(2);
+		Scene.Wait(2);
 		Assert.False(Shown("DialogPanel"));
 		Assert.Equal(7, Dollas);
 		Assert.Equal(-1, Amount(InventoryItem.Item.DoubleJump));
@@ -83,7 +83,7 @@ public class ShopTests : SceneTest
 		Assert.True(UltraxModeManager.IsUltraxModeEnabled());
 
 		scene.Click("ShopBack");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Obj("UltraxToggle").GetComponent<UIToggle>().value);
 	}
 
@@ -91,14 +91,14 @@ public class ShopTests : SceneTest
 	public void GameOverBadgeShowsOnlyWhileAnAffordableItemIsNotOwned()
 	{
 		Play();
-		scene.Wait(4.6f);
+		Scene.Wait(4.6f);
 		Assert.True(Shown("NewShopItem"));
 
 		UserManager.AddInventoryItem(InventoryItem.Item.DoubleJump, 1);
 		UserManager.AddInventoryItem(InventoryItem.Item.RubberDuck, 0);
 		UserManager.AddInventoryItem(InventoryItem.Item.BigHeadMode, 0);
 		scene.Click("Restart");
-		scene.Wait(4.9f);
+		Scene.Wait(4.9f);
 		Assert.Equal(20, Dollas);
 		Assert.True(Shown("GameOver"));
 		Assert.False(Shown("NewShopItem"));
@@ -153,12 +153,12 @@ public class ShopTests : SceneTest
 		Assert.Equal("ninja_head", SpriteOf("headSprite"));
 
 		scene.Click("RandomCostumeButton");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.Equal("Random", Text("CostumeName"));
 		Assert.Equal("ninja_body", SpriteOf("CostumePreview"));
 
 		scene.Click("ActivateCostume");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.Equal("tipler_body", SpriteOf("body"));
 		Assert.Equal("tipler_head", SpriteOf("headSprite"));
 		Assert.False(Shown("CostumesScreen"));
@@ -173,30 +173,30 @@ public class ShopTests : SceneTest
 		scene.Click("Costumes");
 		scene.Click("Costume3Button");
 		scene.Click("PurchaseCostume");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("DialogPanel"));
 		Assert.Equal("Limited Edition Only!", Text("DialogMessage"));
 		Assert.False(Shown("BuyCoinsScreen"));
 		Assert.Equal(20, Dollas);
 		Assert.Equal(-1, Amount(InventoryItem.Item.CostumeGold));
-		scene.Wait(2);
+		Scene.Wait(2);
 		scene.Click("CostumesBack");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.False(Shown("CostumesScreen"));
 
 		scene.Click("Costumes");
 		scene.Click("Costume2Button");
 		scene.Click("PurchaseCostume");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("BuyCoinsScreen"));
 		Assert.False(Shown("Menu"));
 		Assert.Equal(20, Dollas);
 		scene.Click("BuyCoinsBack");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("CostumesScreen"));
 		Assert.False(Shown("BuyCoinsScreen"));
 		scene.Click("CostumesBack");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("Menu"));
 		Assert.False(Shown("CostumesScreen"));
 	}
@@ -206,7 +206,7 @@ public class ShopTests : SceneTest
 	{
 		OpenShopWith(0);
 		scene.Click("Buy.DoubleJump");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.Equal("$0.99", Text("PackPrice.coins_small"));
 		Assert.Equal("x5,000", Text("PackAmount.coins_medium"));
 		Assert.Equal("A CHEST OF COINS", Text("PackText.coins_large"));
@@ -225,20 +225,20 @@ public class ShopTests : SceneTest
 	{
 		OpenShopWith(0);
 		scene.Click("Buy.DoubleJump");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		StoreInventory.MarkPaidForTest("remove_ads");
 		scene.Click("BuyPack.remove_ads");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.False(Shown("BuyCoinsScreen"));
 		Assert.True(Shown("ShopScreen"));
 
 		scene.Click("Buy.DoubleJump");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.True(Shown("AdsRemoved"));
 		Assert.False(Shown("Pack.remove_ads"));
 		StoreInventory.MarkPaidForTest("coins_medium");
 		scene.Click("BuyPack.coins_medium");
-		scene.Wait(0.3f);
+		Scene.Wait(0.3f);
 		Assert.Equal(5000, Dollas);
 		Assert.False(Shown("BuyCoinsScreen"));
 		Assert.True(Shown("ShopScreen"));

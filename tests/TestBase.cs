@@ -29,15 +29,4 @@ public abstract class TestBase : IDisposable
 		Engine.Clear();
 		File.Delete(PlayerPrefs.path);
 	}
-
-	/// <summary>
-	/// Runs whole frames of the example's length for the given game seconds.
-	/// </summary>
-	protected static void Frames(float seconds)
-	{
-		for (float t = 0; t < seconds - 0.0001f; t += Scene.FrameLength)
-		{
-			Engine.RunFrame(Scene.FrameLength);
-		}
-	}
 }

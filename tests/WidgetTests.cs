@@ -80,16 +80,16 @@ public class WidgetTests : TestBase
 		click.SendMessage("OnPress", false);
 		click.SendMessage("OnClick");
 		Assert.Equal(Color.white, sprite.color);
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		press.SendMessage("OnPress", true);
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		press.SendMessage("OnPress", false);
 		press.SendMessage("OnClick");
 		hold.SendMessage("OnPress", true);
-		Frames(0.06f);
+		Scene.Wait(0.06f);
 		hold.SendMessage("OnPress", false);
 		hold.SendMessage("OnClick");
-		Frames(0.06f);
+		Scene.Wait(0.06f);
 		Assert.Equal("click press release hold hold hold ", calls.log);
 	}
 
@@ -101,12 +101,12 @@ public class WidgetTests : TestBase
 		credits.nameLabel = Child<UILabel>(cell, "Name");
 		credits.involvementLabel = Child<UILabel>(cell, "Role");
 		UIList list = new GameObject("List").AddComponent<UIList>();
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		list.BuildList(new ArrayList { new Credits(), new Credits { fullName = "Bob", involvement = "Art" } }, cell, 80);
 		Assert.Equal(-80, list.cells[1].transform.localPosition.y);
 		Assert.Equal("Art", list.cells[1].GetComponent<UICreditsCell>().involvementLabel.text);
 		list.BuildList(new ArrayList { new Credits() }, cell, 80);
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		Assert.Single(list.GetComponentsInChildren<UICreditsCell>());
 
 		GameObject banner = new GameObject("Banner");
@@ -116,10 +116,10 @@ public class WidgetTests : TestBase
 		message.hiddenPosition = banner.transform.localPosition = new Vector3(0, -100, 0);
 		banner.SetActive(true);
 		message.StartCoroutine(UIMessage.ShowMessage("Saved!", 1));
-		Frames(0.6f);
+		Scene.Wait(0.6f);
 		Assert.Equal("Saved!", message.messageLabel.text);
 		Assert.Equal(Vector3.zero, banner.transform.localPosition);
-		Frames(1);
+		Scene.Wait(1);
 		Assert.Equal("", message.messageLabel.text);
 		Assert.Equal(-100, banner.transform.localPosition.y);
 
@@ -130,9 +130,9 @@ public class WidgetTests : TestBase
 		achievements.descriptionLabel = Child<UILabel>(popup, "Text");
 		achievements.ShowAchievement(new AchievementProxy { title = "First" });
 		achievements.ShowAchievement(new AchievementProxy { title = "Second" });
-		Frames(1.9f);
+		Scene.Wait(1.9f);
 		Assert.Equal("First", achievements.titleLabel.text);
-		Frames(0.2f);
+		Scene.Wait(0.2f);
 		Assert.Equal("Second", achievements.titleLabel.text);
 	}
 
@@ -162,14 +162,14 @@ public class WidgetTests : TestBase
 		UIStatic noise = new GameObject("Static").AddComponent<UITexture>().gameObject.AddComponent<UIStatic>();
 		noise.static1 = new Texture2D(1, 1);
 		noise.static2 = new Texture2D(2, 2);
-		Frames(0.16f);
+		Scene.Wait(0.16f);
 		Assert.Same(noise.static1, noise.currentTexture.mainTexture);
-		Frames(0.1f);
+		Scene.Wait(0.1f);
 		Assert.Same(noise.static2, noise.currentTexture.mainTexture);
-		Frames(0.1f);
+		Scene.Wait(0.1f);
 		Assert.Same(noise.static1, noise.currentTexture.mainTexture);
 
-		Frames(0.74f);
+		Scene.Wait(0.74f);
 		float x1 = scroll.image1.transform.localPosition.x, x2 = scroll.image2.transform.localPosition.x;
 		Assert.Equal(100, x1 - x2, 2);
 		Assert.Equal(-10, x2, 1);
@@ -209,23 +209,23 @@ public class WidgetTests : TestBase
 		setter.parameter = "isOpen";
 		actor.AddComponent<SyncAnimatorToVisibility>();
 
-		Frames(0.4f);
+		Scene.Wait(0.4f);
 		Assert.True(gate.activeSelf && timer.IsCounting && animator.enabled);
 		body.transform.position = Vector3.zero;
-		Frames(0.2f);
+		Scene.Wait(0.2f);
 		Assert.False(gate.activeSelf || timer.IsCounting);
 		Assert.Equal(1, finished);
 		body.transform.position = new Vector3(10, 0, 0);
-		Frames(0.04f);
+		Scene.Wait(0.04f);
 		Assert.Same(part.transform, listener.part);
 
 		setter.SetBoolParameter(true);
 		Assert.True(animator.GetBool("isOpen"));
 		actor.transform.position = new Vector3(100, 0, 0);
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		Assert.False(animator.enabled);
 		actor.transform.position = Vector3.zero;
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		Assert.True(animator.enabled);
 		actor.AddComponent<SetActive>().SetAnimatorEnabledFalse();
 		Assert.False(animator.enabled);
@@ -255,7 +255,7 @@ public class WidgetTests : TestBase
 		sky.isCloud = true;
 		sky.cloudsAlpha = 0.5f;
 		sky.starsSprite = cell;
-		Frames(0.04f);
+		Scene.Wait(0.04f);
 
 		Material material = scroll.GetComponent<SpriteRenderer>().material;
 		Assert.Equal(uvs, material.GetVector("_MinMaxUVs"));
@@ -302,7 +302,7 @@ public class WidgetTests : TestBase
 		Console.SetOut(output);
 		try
 		{
-			Frames(0.24f);
+			Scene.Wait(0.24f);
 		}
 		finally
 		{
@@ -373,14 +373,14 @@ public class WidgetTests : TestBase
 	public void InputHelperTurnsTheMouseIntoATouchWithPhases()
 	{
 		Input.Press(new Vector2(100, 200));
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		Assert.Equal(1, InputHelper.touchCount);
 		Assert.Equal(TouchPhase.Began, InputHelper.GetTouchPhase(0));
 		Assert.Equal(new Vector2(100, 200), InputHelper.GetTouchPosition(0));
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		Assert.Equal(TouchPhase.Moved, InputHelper.GetTouchPhase(0));
 		Input.Release();
-		Frames(0.02f);
+		Scene.Wait(0.02f);
 		Assert.Equal(0, InputHelper.touchCount);
 		Assert.Equal(TouchPhase.Ended, InputHelper.GetTouchPhase(0));
 	}
