@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Knows the costumes, which one is selected in the costume screen (null = the random choice) and
-/// which one the runner wears (null = none). Costs and required items come from the shop CSV's
-/// Costume rows, matched by the costume's inventory item name.
+/// Knows the costumes, which one is selected in the costume screen and which one is active
+/// (null = the random choice, which wears a random unlocked costume). Costs and required items
+/// come from the shop CSV's Costume rows, matched by the costume's inventory item name.
 /// </summary>
 public class CostumeManager : MonoBehaviour
 {
@@ -30,10 +30,13 @@ public class CostumeManager : MonoBehaviour
 
 		// Restored here rather than in Start so that every Start already sees the saved costume.
 		activeCostume = FindCostume(PlayerPrefs.GetString(activeCostumeKey, string.Empty));
-		if (wearer)
-		{
-			wearer.costume = activeCostume;
-		}
+	}
+
+	void Start()
+	{
+		// Worn here, after UserManager's Start (the manager comes before this one in the scene) has
+		// announced the saved items, so the random choice sees which costumes are unlocked.
+		WearActiveCostume();
 	}
 
 	private void ReadCostumesFromCSV(string csvText)
@@ -115,6 +118,18 @@ public class CostumeManager : MonoBehaviour
 		return unlocked[Random.Range(0, unlocked.Count)];
 	}
 
+	/// <summary>
+	/// Puts the active costume on the runner. The random choice (null) picks an unlocked costume
+	/// each time it is called, and wears none while no costume is unlocked.
+	/// </summary>
+	public void WearActiveCostume()
+	{
+		if (wearer)
+		{
+			wearer.costume = activeCostume != null ? activeCostume : GetRandomUnlockedCostume();
+		}
+	}
+
 	public void SetSelectedCostume(Costume costume)
 	{
 		selectedCostume = costume;
@@ -133,10 +148,7 @@ public class CostumeManager : MonoBehaviour
 		activeCostume = costume;
 		PlayerPrefs.SetString(activeCostumeKey, costume != null ? costume.inventoryItem.ToString() : string.Empty);
 
-		if (wearer)
-		{
-			wearer.costume = costume;
-		}
+		WearActiveCostume();
 
 		if (OnActiveCostumeChanged != null)
 		{

@@ -55,6 +55,7 @@ public class GameManager : MonoBehaviour
 		TiplerController.instance.transform.position = startingPoint.position;
 		TiplerController.instance.Reset();
 		TiplerUI.instance.Reset();
+		CostumeManager.instance.WearActiveCostume();
 		CameraFollow.instance.Reset();
 		cameraShake.Reset();
 		BackgroundGenerator.instance.Reset();

@@ -129,13 +129,20 @@ public class ShopTests : SceneTest
 	}
 
 	[Fact]
-	public void CostumesArePreviewedBoughtWornAndTheRandomChoiceTakesThemOff()
+	public void CostumesArePreviewedBoughtWornAndTheRandomChoiceWearsAnUnlockedOne()
 	{
 		Build();
 		UserManager.instance.AddDollas(10);
 		scene.Click("Costumes");
 		Assert.True(Shown("CostumesScreen"));
 		Assert.False(Shown("Menu"));
+
+		// With nothing owned the random choice keeps the runner's own sprites.
+		scene.Click("RandomCostumeButton");
+		scene.Click("ActivateCostume");
+		Scene.Wait(0.3f);
+		Assert.Equal("tipler_body", SpriteOf("body"));
+		scene.Click("Costumes");
 
 		scene.Click("Costume1Button");
 		Assert.Equal("Ninja", Text("CostumeName"));
@@ -159,8 +166,8 @@ public class ShopTests : SceneTest
 
 		scene.Click("ActivateCostume");
 		Scene.Wait(0.3f);
-		Assert.Equal("tipler_body", SpriteOf("body"));
-		Assert.Equal("tipler_head", SpriteOf("headSprite"));
+		Assert.Equal("ninja_body", SpriteOf("body"));
+		Assert.Equal("ninja_head", SpriteOf("headSprite"));
 		Assert.False(Shown("CostumesScreen"));
 		Assert.True(Shown("Menu"));
 	}
