@@ -109,7 +109,7 @@ public class BackgroundGenerator : MonoBehaviour
 
 	void Update()
 	{
-		if (!GameManager.instance || GameManager.instance.gameState == GameState.inGame)
+		if (GameManager.instance && GameManager.instance.gameState == GameState.inGame)
 		{
 			float deltaYCamera = mainCamera.transform.position.y -
 				GameManager.instance.startingPoint.position.y;
@@ -186,14 +186,14 @@ public class BackgroundGenerator : MonoBehaviour
 			nextSection.transform.parent = l0Root;
 			nextSection.speed = L0Speed;
 			nextSection.ySpeed = L0heightSpeed;
-			nextSection.transform.position = new Vector3(newPosX, l0Root.position.y, b0Root.transform.position.z);
+			nextSection.transform.position = new Vector3(newPosX, l0Root.position.y, l0Root.transform.position.z);
 		}
 		else if (_layer == SceneryLayer.l2)
 		{
 			nextSection.transform.parent = l2Root;
 			nextSection.speed = L2Speed;
 			nextSection.ySpeed = L2heightSpeed;
-			nextSection.transform.position = new Vector3(newPosX, l2Root.position.y - 4, b0Root.transform.position.z);
+			nextSection.transform.position = new Vector3(newPosX, l2Root.position.y - 4, l2Root.transform.position.z);
 		}
 
 		nextSection.transform.localEulerAngles = Vector3.zero;

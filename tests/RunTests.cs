@@ -100,7 +100,17 @@ public class RunTests : SceneTest
 	[Fact]
 	public void PlayRunsTheRunnerAtGameSpeedWithCameraAndBackgroundFollowing()
 	{
-		Play();
+		// Without a game manager the layers stand still.
+		Camera alone = new GameObject("Camera").AddComponent<Camera>();
+		alone.gameObject.AddComponent<BackgroundGenerator>().mainCamera = alone;
+		GameManager.instance = null;
+		Assert.DoesNotContain("Exception", Printed(() => Scene.Wait(0.04f)));
+		UnityEngine.Object.Destroy(alone.gameObject);
+
+		Build();
+		BackgroundGenerator.instance.l0Root.position = new Vector3(0, 0, 1);
+		BackgroundGenerator.instance.l2Root.position = new Vector3(0, 0, 2);
+		scene.Click("Play");
 		Assert.False(Shown("Menu"));
 		Assert.True(Shown("GameScreen"));
 		Scene.Wait(0.5f);
@@ -123,6 +133,8 @@ public class RunTests : SceneTest
 		// Scrolled at 0.3 of the camera, the leftmost l2 piece is gone and one laid after the rightmost.
 		Assert.True(L2X().Min() > l2X.Min() + 30);
 		Assert.True(L2X().Max() > l2X.Max() + 40);
+		// Replacements keep their own layer's depth.
+		Assert.All(BackgroundGenerator.instance.sections, s => Assert.Equal(s.transform.parent.position.z, s.transform.position.z));
 	}
 
 	static float[] L2X()
