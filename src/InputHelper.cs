@@ -8,7 +8,7 @@ public class InputHelper : MonoBehaviour {
     private static int GetTouchCount() {
         int result = Input.touchCount;
         // If the user isn't touching, then mouse is used instead.
-        if ( Input.GetMouseButton(0) ) {
+        if ( result == 0 && Input.GetMouseButton(0) ) {
             result++;
         }
 

@@ -23,7 +23,6 @@ public class Timer : MonoBehaviour {
 	}
 	public void StopTimer () {
 		if (isCounting) {
-			_time = 0;
 			isCounting = false;
 		}
 	}
@@ -33,7 +32,7 @@ public class Timer : MonoBehaviour {
 			yield return new WaitForEndOfFrame ();
 		}
 
-		// Stopping sets time to 0, so a stop also reports "finished".
+		// Stopping keeps the time left, so only a timer that ran out reports "finished".
 		if (_time <= 0)
 			status ("finished");
 		else 

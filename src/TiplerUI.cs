@@ -637,7 +637,7 @@ public class TiplerUI : MonoBehaviour
         tiplerMaterial.SetColor("_SuperMegaHyperBoostColor", Color.white);
         if (superMegaHyperTrail != null)
         {
-            superMegaHyperTrail.enabled = true;
+            superMegaHyperTrail.enabled = false;
         }
     }
 

@@ -38,7 +38,7 @@ public class RunnerTests : TestBase
 		Assert.False(animator.GetBool("isHyperBoostIntro"));
 		Assert.True(animator.GetBool("isHyperBoost") && ui.superMegaHyperTrail.enabled);
 		ui.HyperBoostDeactivate();
-		Assert.False(animator.GetBool("isHyperBoost"));
+		Assert.False(animator.GetBool("isHyperBoost") || ui.superMegaHyperTrail.enabled);
 
 		ui.CutHand();
 		ui.StartCoroutine(ui.Decapitate());

@@ -215,6 +215,11 @@ public class WidgetTests : TestBase
 		Scene.Wait(0.2f);
 		Assert.False(gate.activeSelf || timer.IsCounting);
 		Assert.Equal(1, finished);
+		string status = null;
+		timer.StartCoroutine(timer.StartTimer(1, delegate(string result) { status = result; }));
+		timer.StopTimer();
+		Scene.Wait(0.04f);
+		Assert.Equal("stopped", status);
 		body.transform.position = new Vector3(10, 0, 0);
 		Scene.Wait(0.04f);
 		Assert.Same(part.transform, listener.part);
