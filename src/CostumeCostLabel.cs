@@ -15,6 +15,11 @@ public class CostumeCostLabel : MonoBehaviour
         OnCostumeChanged(CostumeManager.instance.GetSelectedCostume());
 	}
 
+    void OnDestroy()
+    {
+        CostumeManager.OnSelectedCostumeChanged -= OnCostumeChanged;
+    }
+
     private void OnCostumeChanged(Costume costume)
     {
         if (_costume != costume)

@@ -32,6 +32,16 @@ public class CostumeVisibilityCheck : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        CostumeManager.OnSelectedCostumeChanged -= OnCostumeChanged;
+        CostumeManager.OnActiveCostumeChanged -= OnCostumeChanged;
+        if (_costume != null)
+        {
+            _costume.OnUnlocked -= OnCostumeUnlocked;
+        }
+    }
+
     private void OnCostumeChanged(Costume costume)
     {
         // Repeats of the same costume are ignored, so the unlock handler is never added twice.

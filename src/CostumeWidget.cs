@@ -26,6 +26,10 @@ public class CostumeWidget : MonoBehaviour
     public void SetCostume(Costume costume)
     {
         // costume must not be null; its icon and unlock event are used directly.
+        if (this.costume != null)
+        {
+            this.costume.OnUnlocked -= OnCostumeUnlocked;
+        }
         this.costume = costume;
         
         // set the button icon

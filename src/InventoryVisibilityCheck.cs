@@ -19,11 +19,16 @@ public class InventoryVisibilityCheck : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// Subscribed in Start and never removed. Because the handler can deactivate this object,
-		// Start only runs once it is active.
+		// Subscribed in Start and removed in OnDestroy, not on disable, because the handler can
+		// deactivate this object. Start only runs once it is active.
 		InventoryItem.OnAmountChanged += OnInventoryItemAmountChanged;
 		int amount = UserManager.GetInventoryItemAmount(itemType);
 		OnInventoryItemAmountChanged(itemType, amount);
+	}
+
+	void OnDestroy()
+	{
+		InventoryItem.OnAmountChanged -= OnInventoryItemAmountChanged;
 	}
 
 	private void OnInventoryItemAmountChanged(InventoryItem.Item itemType, int amount)

@@ -7,10 +7,16 @@ public class RestorePurchasesVisibilityCheck : MonoBehaviour
 {
 	void Awake()
 	{
-		// Subscribed in Awake and never removed, so the handlers keep working while the object is
-		// inactive.
+		// Subscribed in Awake and removed in OnDestroy, so the handlers keep working while the
+		// object is inactive.
 		InAppPurchaseManager.OnStoreInitialised += HandleStoreInitialized;
 		InAppPurchaseManager.OnRestorePurchases += HandleOnRestorePurchases;
+	}
+
+	void OnDestroy()
+	{
+		InAppPurchaseManager.OnStoreInitialised -= HandleStoreInitialized;
+		InAppPurchaseManager.OnRestorePurchases -= HandleOnRestorePurchases;
 	}
 
 	// Use this for initialization

@@ -26,6 +26,15 @@ public class StatLabel : MonoBehaviour
         // Called once by hand so the label is filled at start, before the stat changes.
         OnStatChanged(s, s.value);
     }
+
+    void OnDestroy()
+    {
+        Stat s = StatsManager.instance.GetStatById(statId);
+        if (s != null)
+        {
+            s.OnChanged -= OnStatChanged;
+        }
+    }
 	
 	void Update ()
     {

@@ -44,6 +44,25 @@ public class StatVisibilityCheck : MonoBehaviour
         OnStatChanged(s, s.value);
     }
 
+    void OnDestroy()
+    {
+        // The stats outlive this object, so the handler comes off each one InitStat hooked.
+        ReleaseStat(statId);
+        for (int i = 0; i < otherChecks.Length; i++)
+        {
+            ReleaseStat(otherChecks[i].statId);
+        }
+    }
+
+    void ReleaseStat(string id)
+    {
+        Stat s = StatsManager.instance.GetStatById(id);
+        if (s != null)
+        {
+            s.OnChanged -= OnStatChanged;
+        }
+    }
+
     void OnStatChanged(Stat stat, float value)
     {
         // Every check is re-evaluated whichever stat fired, so the result never depends on which

@@ -5,8 +5,13 @@ public class TotalCoinsLabelDisplay : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// Subscribed and never removed. The label stays blank until the first change arrives.
+		// Removed in OnDestroy. The label stays blank until the first change arrives.
 		UserManager.AddOnDollasChangedHandler(OnDollasChanged);
+	}
+
+	void OnDestroy()
+	{
+		UserManager.RemoveOnDollasChangedHandler(OnDollasChanged);
 	}
 	
 	private void OnDollasChanged(int dollas) 

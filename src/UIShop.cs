@@ -149,6 +149,11 @@ public class UIShop : View
         UserManager.AddOnDollasChangedHandler(HandleOnDollasChanged);
     }
 
+    private void OnDestroy()
+    {
+        UserManager.RemoveOnDollasChangedHandler(HandleOnDollasChanged);
+    }
+
     public bool isInitialised;
 
     private void Start()

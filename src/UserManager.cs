@@ -141,6 +141,11 @@ public class UserManager : MonoBehaviour
 		onDollasChanged += handler;
 	}
 
+	public static void RemoveOnDollasChangedHandler(System.Action<int> handler)
+	{
+		onDollasChanged -= handler;
+	}
+
 	public static void AddOnScoreSubmittedHandler(System.Action<int, bool> handler)
 	{
 		onScoreSubmitted += handler;

@@ -162,6 +162,9 @@ public class SettingsTests : TestBase
 
 		StatsManager.instance.ResetAll();
 		Assert.False(veteran.activeSelf);
+		StatVisibilityCheck check = veteran.GetComponent<StatVisibilityCheck>();
+		DestroyNow(veteran);
+		Assert.False(Hooked(typeof(Stat), "OnChanged", StatsManager.instance.GetStatById("Lifetime.GamesStarted"), check));
 		scene = Restart();
 		Assert.Equal(0, StatsManager.ValueForStat("Lifetime.Coins"));
 		Assert.Equal("games 0", Text(scene, "GamesPlayed"));
@@ -175,6 +178,9 @@ public class SettingsTests : TestBase
 		Scene.Wait(6);
 		Assert.Equal("43m", Text(scene, "Score"));
 		Assert.Equal("10", Text(scene, "TotalCoins"));
+		TotalCoinsLabelDisplay coins = Get(scene, "TotalCoins").GetComponent<TotalCoinsLabelDisplay>();
+		DestroyNow(coins.gameObject);
+		Assert.False(Hooked(typeof(UserManager), "onDollasChanged", null, coins));
 	}
 
 	[Fact]
@@ -187,5 +193,8 @@ public class SettingsTests : TestBase
 		Assert.True(duck.activeSelf);
 		UserManager.ConsumeItem(InventoryItem.Item.RubberDuck, 1);
 		Assert.False(duck.activeSelf);
+		InventoryVisibilityCheck check = duck.GetComponent<InventoryVisibilityCheck>();
+		DestroyNow(duck);
+		Assert.False(Hooked(typeof(InventoryItem), "OnAmountChanged", null, check));
 	}
 }

@@ -225,6 +225,9 @@ public class ShopTests : SceneTest
 		Assert.True(Shown("RestorePurchases"));
 		scene.Click("RestorePurchases");
 		Assert.True(Shown("RestorePurchases"));
+		RestorePurchasesVisibilityCheck check = Obj("RestorePurchases").GetComponent<RestorePurchasesVisibilityCheck>();
+		DestroyNow(check.gameObject);
+		Assert.False(Hooked(typeof(InAppPurchaseManager), "OnStoreInitialised", null, check) || Hooked(typeof(InAppPurchaseManager), "OnRestorePurchases", null, check));
 	}
 
 	[Fact]

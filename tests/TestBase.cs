@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,21 @@ public abstract class TestBase : IDisposable
 	static string SourceFolder([CallerFilePath] string here = "")
 	{
 		return Path.GetDirectoryName(here);
+	}
+
+	// Whether an event, read from its field (owner null for a static one), still holds a handler of
+	// the listener.
+	protected static bool Hooked(Type type, string field, object owner, object listener)
+	{
+		Delegate handlers = (Delegate)type.GetField(field, BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		return handlers != null && Array.Exists(handlers.GetInvocationList(), h => h.Target == listener);
+	}
+
+	// Destroys the object and lets the frame end, when the engine sends OnDestroy.
+	protected static void DestroyNow(GameObject go)
+	{
+		UnityEngine.Object.Destroy(go);
+		Scene.Wait(0.02f);
 	}
 
 	public void Dispose()
