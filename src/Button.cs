@@ -218,11 +218,11 @@ public class Button : MonoBehaviour
     // used to call functionality when held down
     void Update()
     {
-        // pressed is set only when callOnHold is on, so a hold button calls the main method once
+        // pressed is set only when callOnHold is on, so a hold button calls its hold method once
         // per frame while down.
         if (pressed) 
         {
-			CallFunctionality();
+			CallHoldFunctionality();
         }
     }
 

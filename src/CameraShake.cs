@@ -46,6 +46,7 @@ public class CameraShake : MonoBehaviour {
     {
         originalPos = camTransform.localPosition;
         this.lastSubShakePosition = originalPos;
+        this.nextSubShakePosition = originalPos;
     }
 	
 	void Update()

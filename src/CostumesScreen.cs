@@ -222,7 +222,7 @@ public class CostumesScreen : MonoBehaviour
 			{
 				DialogDesc dialogDesc = new DialogDesc();
 
-				if (!isUnique)
+				if (!isUnique || UserManager.GetInventoryItemAmount(costume.RequiredItem) > 0)
 				{
 					dialogDesc.message = "Not enough money!";
 				}

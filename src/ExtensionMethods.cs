@@ -23,8 +23,8 @@ public static class ExtensionMethods {
 	public static Bounds GetBounds(this GameObject go)
 	{
 		Vector3 center = Vector3.zero;
-		Vector3 min = new Vector3(System.Single.MaxValue, System.Single.MaxValue);
-		Vector3 max = new Vector3(System.Single.MinValue, System.Single.MinValue);
+		Vector3 min = new Vector3(System.Single.MaxValue, System.Single.MaxValue, System.Single.MaxValue);
+		Vector3 max = new Vector3(System.Single.MinValue, System.Single.MinValue, System.Single.MinValue);
 
 		SpriteRenderer[] rList = go.GetComponentsInChildren<SpriteRenderer>(true);
 		// Inactive children are included since GetComponentsInChildren is passed true.

@@ -74,9 +74,7 @@ public class Stat
         bool hasChanged = !hasBeenSet || oldValue != this.value;
         if (hasChanged && OnChanged != null)
         {
-            // The handler gets the argument passed to Update, not the new total, so for
-            // Incremental it gets the increment, e.g. 1 and not 5.
-            OnChanged(this, value);
+            OnChanged(this, this.value);
         }
         hasBeenSet = true;
 

@@ -268,6 +268,7 @@ public class TiplerController : MonoBehaviour {
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         GetComponent<Rigidbody2D>().angularVelocity = 0.0f;
         isAlive = true;
+        isInvincible = false;
         screenShift = 0;
         slidingAudioSource.Play();
         SetSlidingAudioVolume(1);
@@ -648,9 +649,10 @@ public class TiplerController : MonoBehaviour {
     public Vector3 happyEndingStartPosition;
     public float happyEndingStartSpeed;
     private bool happyEndingStarted;
+    private Coroutine happyEndingCoroutine;
     public void StartHappyEnding(Vector3 targetPosition, HappyEndingAction nextAction)
     {
-        StartCoroutine(StartHappyEndingCoroutine(targetPosition, nextAction));
+        happyEndingCoroutine = StartCoroutine(StartHappyEndingCoroutine(targetPosition, nextAction));
     }
 
     public System.Collections.IEnumerator StartHappyEndingCoroutine(Vector3 targetPosition, HappyEndingAction nextAction)
@@ -701,7 +703,7 @@ public class TiplerController : MonoBehaviour {
             return;
         }
 
-        StopCoroutine("StartHappyEndingCoroutine");
+        StopCoroutine(happyEndingCoroutine);
         GameManager.instance.timeFactor = happyEndingStartSpeed;
 
         EnableControls(true);

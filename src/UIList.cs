@@ -51,9 +51,9 @@ public class UIList : MonoBehaviour
 	//Build a new list with different cell prefabs
 	public void BuildList(ArrayList list, GameObject cellPrefab1, float cellHeight1, GameObject cellPrefab2, float cellHeight2)
 	{
-		// Elements of the first element's type use prefab 1, and all others use prefab 2. Lists of
-		// two or fewer elements build nothing.
-		if(list.Count > 2)
+		// Elements of the first element's type use prefab 1, and all others use prefab 2. A null or
+		// empty list builds nothing.
+		if(list != null && list.Count > 0)
 		{
 			System.Type commonType = list[0].GetType();
 			Clear();

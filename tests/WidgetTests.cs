@@ -71,8 +71,10 @@ public class WidgetTests : TestBase
 		press.callFunctionOnRelease = true;
 		press.releaseScript = calls;
 		press.releaseMethod = "Release";
-		Button hold = MakeButton(calls, "Hold");
+		Button hold = MakeButton(calls, "Click");
 		hold.callOnHold = true;
+		hold.holdScript = calls;
+		hold.holdMethod = "Hold";
 		UIWidget sprite = click.GetComponentInChildren<UISprite>();
 
 		click.SendMessage("OnPress", true);

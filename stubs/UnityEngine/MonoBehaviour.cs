@@ -56,6 +56,12 @@ namespace UnityEngine
             Engine.StopRoutines(this, methodName);
         }
 
+        // Stops the coroutine that StartCoroutine returned.
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
+
         public void StopAllCoroutines()
         {
             Engine.StopRoutines(this, null);
