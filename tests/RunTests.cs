@@ -105,7 +105,7 @@ public class RunTests : SceneTest
 		alone.gameObject.AddComponent<BackgroundGenerator>().mainCamera = alone;
 		GameManager.instance = null;
 		Assert.DoesNotContain("Exception", Printed(() => Scene.Wait(0.04f)));
-		UnityEngine.Object.Destroy(alone.gameObject);
+		DestroyNow(alone.gameObject);
 
 		Build();
 		BackgroundGenerator.instance.l0Root.position = new Vector3(0, 0, 1);
