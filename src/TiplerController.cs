@@ -241,8 +241,8 @@ public class TiplerController : MonoBehaviour {
 
     int PlatformsAboveCount()
     {
-        RaycastHit2D[] underneath = Physics2D.RaycastAll(transform.position, Vector3.up, 50, pipeLayer.value);
-        return underneath.Length;
+        RaycastHit2D[] above = Physics2D.RaycastAll(transform.position, Vector3.up, 50, pipeLayer.value);
+        return above.Length;
     }
 
     public void KickBack(IObstacle obstacle)
