@@ -149,7 +149,7 @@ public class CameraFollow : MonoBehaviour {
 			if (hit1)
 			{
                 Vector3 tiplerPos = TiplerController.instance.transform.position;
-                Vector3 tiplerVelocity = (Vector3)TiplerController.instance.GetComponent<Rigidbody2D>().velocity;
+                Vector3 tiplerVelocity = TiplerController.instance.GetComponent<Rigidbody2D>().velocity;
                 float tiplerVelocityClamped = Mathf.Clamp(tiplerVelocity.y, this.velocityVertOffsetMin, this.velocityVertOffsetMax);
 
                 float targetHeight1 = tiplerPos.y + tiplerVelocityClamped;
@@ -230,7 +230,7 @@ public class CameraFollow : MonoBehaviour {
 
             // Scales for a 16:9 reference. On 4:3 the ratio is 1.333, so a size of 16.5 becomes 22
             // and is then capped at 20.
-            float ratioScale = 16f /9f / (((float)Screen.width / (float)Screen.height)) ;
+            float ratioScale = 16f /9f / ((float)Screen.width / Screen.height);
             orthoSize = orthoSize * ratioScale;
             orthoSize = Mathf.Min(orthoSize, 20); // max zoom out
             camera.orthographicSize = orthoSize;

@@ -218,7 +218,7 @@ public class TiplerUI : MonoBehaviour
 
             // Time.time * 4 wrapped to 0..1 runs through the whole spectrum every 0.25 time units.
             float hue = Mathf.Repeat(Time.time * rainbowSpeed, 1);
-            Color newCol = (Color) new ColorHSL(hue, 1f, .5f, 1f);
+            Color newCol = new ColorHSL(hue, 1f, .5f, 1f);
             tiplerMaterial.SetColor("_SuperMegaHyperBoostColor", newCol);
         }
 
