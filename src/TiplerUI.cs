@@ -436,9 +436,8 @@ public class TiplerUI : MonoBehaviour
 
         pineapple.SetActive(true);
         pineapple.transform.position = transform.position;
-        Vector3 velocity = Vector3.zero;
         // Spawned at the character with zero velocity, so it starts from rest.
-        pineapple.GetComponent<Rigidbody2D>().velocity = velocity;
+        pineapple.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         SoundManager.PlayRandomSFX(TiplerController.instance.fartSounds, SFX.InGame);
 
         yield return GameManager.instance._synch(5);
