@@ -1,16 +1,12 @@
 using UnityEngine;
 using UnityEngine.Events;
 
-/**
- * Controls the tipler
- * Physics are controlled by rigidbody2D
- */
+/// <summary>
+/// Drives the runner: jumps, ducks, slams down, pausing, death and the happy-ending slide, with
+/// physics run through Rigidbody2D.
+/// </summary>
 public class TiplerController : MonoBehaviour {
     
-    /// <summary>
-    /// Drives the runner: jumps, ducks, slams down, pausing, death and the happy-ending slide, with
-    /// physics run through Rigidbody2D.
-    /// </summary>
     public delegate void HappyEndingAction();
     public delegate void OnKickedBackHandler(float kickback);
     public static event OnKickedBackHandler OnKickback;
