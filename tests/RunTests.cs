@@ -203,7 +203,7 @@ public class RunTests : SceneTest
 		Assert.False(Tipler.isDucked);
 		Assert.Equal(1.25f, Tipler.col.radius);
 
-		float tapped = Apex(Left, 0.02f);
+		float tapped = Apex(Left, Scene.FrameLength);
 		float held = Apex(Left, 0.3f);
 		Assert.True(tapped > 5, "a tap on the left half jumps");
 		Assert.True(held > tapped + 0.5f, "held " + held + " tapped " + tapped);

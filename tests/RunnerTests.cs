@@ -112,7 +112,7 @@ public class RunnerTests : TestBase
 		float most = 0;
 		for (int i = 0; i < 50; i++)
 		{
-			Scene.Wait(0.02f);
+			Scene.Wait(Scene.FrameLength);
 			most = Mathf.Max(most, camera.transform.localPosition.magnitude);
 		}
 		Assert.InRange(most, 0.01f, 1);

@@ -37,7 +37,7 @@ public abstract class TestBase : IDisposable
 	protected static void DestroyNow(GameObject go)
 	{
 		UnityEngine.Object.Destroy(go);
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 	}
 
 	public void Dispose()

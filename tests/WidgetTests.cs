@@ -82,9 +82,9 @@ public class WidgetTests : TestBase
 		click.SendMessage("OnPress", false);
 		click.SendMessage("OnClick");
 		Assert.Equal(Color.white, sprite.color);
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		press.SendMessage("OnPress", true);
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		press.SendMessage("OnPress", false);
 		press.SendMessage("OnClick");
 		hold.SendMessage("OnPress", true);
@@ -103,12 +103,12 @@ public class WidgetTests : TestBase
 		credits.nameLabel = Child<UILabel>(cell, "Name");
 		credits.involvementLabel = Child<UILabel>(cell, "Role");
 		UIList list = new GameObject("List").AddComponent<UIList>();
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		list.BuildList(new ArrayList { new Credits(), new Credits { fullName = "Bob", involvement = "Art" } }, cell, 80);
 		Assert.Equal(-80, list.cells[1].transform.localPosition.y);
 		Assert.Equal("Art", list.cells[1].GetComponent<UICreditsCell>().involvementLabel.text);
 		list.BuildList(new ArrayList { new Credits() }, cell, 80);
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		Assert.Single(list.GetComponentsInChildren<UICreditsCell>());
 
 		GameObject banner = new GameObject("Banner");
@@ -229,10 +229,10 @@ public class WidgetTests : TestBase
 		setter.SetBoolParameter(true);
 		Assert.True(animator.GetBool("isOpen"));
 		actor.transform.position = new Vector3(100, 0, 0);
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		Assert.False(animator.enabled);
 		actor.transform.position = Vector3.zero;
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		Assert.True(animator.enabled);
 		actor.AddComponent<SetActive>().SetAnimatorEnabledFalse();
 		Assert.False(animator.enabled);
@@ -380,14 +380,14 @@ public class WidgetTests : TestBase
 	public void InputHelperTurnsTheMouseIntoATouchWithPhases()
 	{
 		Input.Press(new Vector2(100, 200));
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		Assert.Equal(1, InputHelper.touchCount);
 		Assert.Equal(TouchPhase.Began, InputHelper.GetTouchPhase(0));
 		Assert.Equal(new Vector2(100, 200), InputHelper.GetTouchPosition(0));
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		Assert.Equal(TouchPhase.Moved, InputHelper.GetTouchPhase(0));
 		Input.Release();
-		Scene.Wait(0.02f);
+		Scene.Wait(Scene.FrameLength);
 		Assert.Equal(0, InputHelper.touchCount);
 		Assert.Equal(TouchPhase.Ended, InputHelper.GetTouchPhase(0));
 	}
