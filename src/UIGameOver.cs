@@ -95,10 +95,10 @@ public class UIGameOver : View
 		}
 		if(newShopItemAvailable != null) newShopItemAvailable.gameObject.SetActive(shop.isNewProductAvailable());
 
-        Animator a = GetComponent<Animator>();
-        if (a != null)
+        Animator animator = GetComponent<Animator>();
+        if (animator != null)
         {
-            a.SetBool("Show", true);
+            animator.SetBool("Show", true);
             // The position is reset only when an Animator drives the screen.
             transform.localPosition = Vector3.zero;
         }
@@ -133,10 +133,10 @@ public class UIGameOver : View
     /// </summary>
     public void Hide(System.Action<bool> onHideCompletedCallback)
     {
-        Animator A = GetComponent<Animator>();
-        if (A != null)
+        Animator animator = GetComponent<Animator>();
+        if (animator != null)
         {
-            A.SetBool("Show", false);
+            animator.SetBool("Show", false);
         }
 
         _onHideCompletedCallback = onHideCompletedCallback;
