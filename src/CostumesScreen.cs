@@ -206,10 +206,11 @@ public class CostumesScreen : MonoBehaviour
 		{
 			// A costume with a RequiredItem needs that item in the inventory as well as the coins.
 			bool isUnique = costume.RequiredItem != InventoryItem.Item.None;
+			bool hasRequiredItem = !isUnique || UserManager.GetInventoryItemAmount(costume.RequiredItem) > 0;
 
 			// SpendDollas runs only when the item check passes, so coins are never taken for a
 			// limited costume the player cannot own.
-			if ( ((!isUnique || UserManager.GetInventoryItemAmount(costume.RequiredItem) > 0) && UserManager.instance.SpendDollas(costume.Cost)))
+			if (hasRequiredItem && UserManager.instance.SpendDollas(costume.Cost))
 			{
 				UserManager.AddInventoryItem(costume.inventoryItem, 1);
 				CostumeManager.instance.SetActivateCostume(costume);
@@ -222,7 +223,7 @@ public class CostumesScreen : MonoBehaviour
 			{
 				DialogDesc dialogDesc = new DialogDesc();
 
-				if (!isUnique || UserManager.GetInventoryItemAmount(costume.RequiredItem) > 0)
+				if (hasRequiredItem)
 				{
 					dialogDesc.message = "Not enough money!";
 				}
